@@ -47,7 +47,7 @@ public class GuardAI : MonoBehaviour
         agent = GetComponent<NavMeshAgent>();
         isActive = true;
         agent.autoBraking = false;
-        alertedLight.SetActive(isActive);
+        alertedLight.SetActive(!isActive);
         passiveLight.SetActive(isActive);
     }
 
@@ -95,7 +95,6 @@ public class GuardAI : MonoBehaviour
         }
 
         //if guard is active lights remain on and lazers particle effect is opened
-        passiveLight.SetActive(isActive);
         if(isActive == true && !lazer0.isPlaying)
         {
             lazer0.Play();
