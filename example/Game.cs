@@ -128,7 +128,7 @@ public static class Game
         look.fovCone = Make("FOV Cone", 0, 2, parent: head);
         Make("Focal Point", 0, 0).AddComponent<FocalPointPos>().player = player;
         var cam = Make("Main Camera", 0, -6, tag: "MainCamera");
-        cam.transform.position += new Vector3(0, 10, 0);
+        cam.transform.position = new Vector3(0, 10, -6);
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraController>().player = player;
         var sky = Make("Directional Light", 0, 0).AddComponent<Light>();

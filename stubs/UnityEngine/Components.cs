@@ -8,8 +8,7 @@ namespace UnityEngine
     // Looks straight down: a point's (x, z) offset from the camera is the screen's (x, y).
     public class Camera : Behaviour
     {
-        public static Camera main =>
-            Engine.objects.Where(o => o.activeInHierarchy && o.CompareTag("MainCamera")).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Engine.All<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 
         public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x - transform.position.x, p.z - transform.position.z, 0);
     }

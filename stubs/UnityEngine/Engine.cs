@@ -70,18 +70,18 @@ namespace UnityEngine
         static void Contacts()
         {
             var cs = All<Collider>();
-            var now = new HashSet<(Collider, Collider)>();
+            var overlapping = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cs.Count; i++)
                 for (int j = i + 1; j < cs.Count; j++)
                 {
                     Collider a = cs[i], b = cs[j];
                     if ((a.transform.position - b.transform.position).magnitude >= a.radius + b.radius) continue;
-                    now.Add((a, b));
+                    overlapping.Add((a, b));
                     if (touching.Contains((a, b))) continue;
                     if (a.isTrigger || b.isTrigger) { Send(a.gameObject, "OnTriggerEnter", b); Send(b.gameObject, "OnTriggerEnter", a); }
                     else { Send(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject)); Send(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject)); }
                 }
-            touching = now;
+            touching = overlapping;
         }
     }
 
@@ -254,8 +254,9 @@ namespace UnityEngine
 
         public static void Log(object message)
         {
-            if (message?.ToString() != last) Console.WriteLine(message);
-            last = message?.ToString();
+            var text = message?.ToString();
+            if (text != last) Console.WriteLine(text);
+            last = text;
         }
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
