@@ -16,8 +16,8 @@ public class MainMenu : MonoBehaviour
     public void PlayGame()
     {
         FindObjectOfType<spin>().destroyOnStart();
-        Collider[] theCenter = Physics.OverlapSphere(center.transform.position, explosionRadius);
-        foreach (Collider o in theCenter)
+        Collider[] nearbyColliders = Physics.OverlapSphere(center.transform.position, explosionRadius);
+        foreach (Collider o in nearbyColliders)
         {
             //this refers to the rigidbody attached to the corresponding collider
             Rigidbody rb = o.GetComponent<Rigidbody>();

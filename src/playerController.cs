@@ -32,12 +32,12 @@ public class playerController : MonoBehaviour
             FindObjectOfType<GameManager>().GameOver();
         }
         //limit player input = wasd = forward/backward; left/right
-        float horizInput = Input.GetAxis("Vertical");
-        float vertInput = Input.GetAxis("Horizontal");
+        float moveInput = Input.GetAxis("Vertical");
+        float turnInput = Input.GetAxis("Horizontal");
 
 
-        transform.Translate(Vector3.forward * horizInput * moveSpeed * Time.deltaTime);//input for forward/backward; w/s against vector3.forwards an amount of movespeed scaled against time
-        transform.Rotate(Vector3.up, vertInput * rotateSpeed * Time.deltaTime); //input for left/right; a/d against vector3.up an amount of rotatespeed scaled against time
+        transform.Translate(Vector3.forward * moveInput * moveSpeed * Time.deltaTime);//input for forward/backward; w/s against vector3.forwards an amount of movespeed scaled against time
+        transform.Rotate(Vector3.up, turnInput * rotateSpeed * Time.deltaTime); //input for left/right; a/d against vector3.up an amount of rotatespeed scaled against time
        
     }
 
