@@ -76,8 +76,8 @@ public class GuardAI : MonoBehaviour
             //if detectplayer is true, they switch to aggressive commands. actions performed on update, while they're still able to see the player
             if (detectPlayer())
             {
-                alertedLight.gameObject.SetActive(true);//alerted lights set to true
-                passiveLight.gameObject.SetActive(false);//passive lights set to false
+                alertedLight.SetActive(true);//alerted lights set to true
+                passiveLight.SetActive(false);//passive lights set to false
                 agent.speed = alertedSpeed;
                 GotoNextPoint(true);
                 StartCoroutine(AlertCountdown());//count down until return to passive command
@@ -122,8 +122,8 @@ public class GuardAI : MonoBehaviour
     IEnumerator AlertCountdown()
     {
         yield return new WaitForSeconds(alertedCooldown);
-        alertedLight.gameObject.SetActive(false);
-        passiveLight.gameObject.SetActive(true);
+        alertedLight.SetActive(false);
+        passiveLight.SetActive(true);
         agent.speed = passiveSpeed;
     }
 
