@@ -143,11 +143,11 @@ public class GuardAI : MonoBehaviour
             //caughtPlayer is what determines game over/failure
             if (hit.collider.CompareTag("Player") && hit.distance <= 5)
             {
-                Debug.DrawRay(transform.position + new Vector3(0, 1, 0), player.transform.position - transform.position, Color.red);
+                Debug.DrawRay(transform.position + Vector3.up, player.transform.position - transform.position, Color.red);
                 return true;
             }
             //failure to hit player results in a "white ray"
-            Debug.DrawRay(transform.position + new Vector3(0, 1, 0), player.transform.position - transform.position, Color.white);
+            Debug.DrawRay(transform.position + Vector3.up, player.transform.position - transform.position, Color.white);
             return false;
             
         }
